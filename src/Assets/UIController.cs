@@ -1,6 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+public static class Timer
+{
+    public static float timer = 240;
+}
 public class UIController : MonoBehaviour
 {
     [SerializeField] private GameObject panel;

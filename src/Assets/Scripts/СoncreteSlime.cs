@@ -1,0 +1,4 @@
+public enum СoncreteSlime
+{
+    Blue, Green, Pink, Purple, Yellow, Danger
+}
