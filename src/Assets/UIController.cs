@@ -79,6 +79,8 @@ public class UIController : MonoBehaviour
     }
     public void toMenu() {
 
+        Timer.timer = 240;
+        SlimeCount.count = 0;
         SceneManager.LoadScene(1);
         Adsetus.ShowAd();
     }
