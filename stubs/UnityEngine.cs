@@ -517,10 +517,14 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (Physics.ignored.Contains((a, b)) || !Overlap(a, b) || !now.Add((a, b)) || touching.Contains((a, b)))
+					if (Physics.ignored.Contains((a, b)) || !Overlap(a, b))
 						continue;
-					Hit(a, b, a.isTrigger || b.isTrigger);
-					Hit(b, a, a.isTrigger || b.isTrigger);
+					now.Add((a, b));
+					if (touching.Contains((a, b)))
+						continue;
+					bool trigger = a.isTrigger || b.isTrigger;
+					Hit(a, b, trigger);
+					Hit(b, a, trigger);
 				}
 			touching = now;
 		}
