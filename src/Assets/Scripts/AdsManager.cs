@@ -6,12 +6,9 @@ public class AdsManager : MonoBehaviour
     private void Start()
     {
         DontDestroyOnLoad(gameObject);
-        AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("ru.system7a.sdk.MobileAdsSdk");
-        androidJavaClass2.CallStatic("init", new object[]
-        {
-            @static
-        });
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass mobileAdsSdk = new AndroidJavaClass("ru.system7a.sdk.MobileAdsSdk");
+        mobileAdsSdk.CallStatic("init", activity);
     }
 }
