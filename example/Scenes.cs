@@ -26,7 +26,7 @@ public static class Scenes
 		Engine.Reset();
 		quit = false;
 		Prefab("Bullet", "Untagged").AddComponent<Bullet>().GetComponent<Collider>().isTrigger = true;
-		foreach (СoncreteSlime kind in Enum.GetValues<СoncreteSlime>())
+		foreach (ConcreteSlime kind in Enum.GetValues<ConcreteSlime>())
 		{
 			GameObject slime = Prefab(kind + "Model", "Slime");
 			slime.AddComponent<Rigidbody>();
@@ -89,7 +89,7 @@ public static class Scenes
 		Set(hero, "stick", move, "rotate", rotate, "camera", camera, "text", Label("Number", "0"), "donutsNumber", Label("Donuts", "0"),
 			"dead", dead, "health", UI<Image>("Health"), "ui", ui);
 		SlimeManager manager = new GameObject("Manager").AddComponent<SlimeManager>();
-		Set(manager, "slimeArray", Enum.GetValues<СoncreteSlime>().Select(kind => Resources.Load<GameObject>(kind + "Model")).ToArray(),
+		Set(manager, "slimeArray", Enum.GetValues<ConcreteSlime>().Select(kind => Resources.Load<GameObject>(kind + "Model")).ToArray(),
 			"donuts", Resources.Load<GameObject>("Donuts"));
 		Spawner spawner = new GameObject("Spawner").AddComponent<Spawner>();
 		spawner.transform.position = new Vector3(0, 1, 0);

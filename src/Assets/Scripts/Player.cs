@@ -12,7 +12,7 @@ public class Player : MonoBehaviour {
     [SerializeField] private Text donutsNumber;
     [SerializeField] private GameObject dead;
     private new Collider collider;
-    private СoncreteSlime сoncreteSlime;
+    private ConcreteSlime concreteSlime;
     [SerializeField] private Image health;
     [SerializeField] private UIController ui;
     private int lives = 4;

@@ -5,7 +5,7 @@ public class SlimeManager : MonoBehaviour {
 
     [SerializeField] private GameObject[] slimeArray;
     [SerializeField] private GameObject donuts;
-    private  СoncreteSlime сoncreteSlime;
+    private  ConcreteSlime concreteSlime;
     private int index = 0, indexD = 0;
     private List<GameObject> slimeList = new List<GameObject>();
     private List<GameObject> donutList = new List<GameObject>();
@@ -60,8 +60,8 @@ public class SlimeManager : MonoBehaviour {
         else
         {
             int number = Random.Range(0, 6);
-            сoncreteSlime = (СoncreteSlime)number;
-            slime = Resources.Load<GameObject>(сoncreteSlime+"Model");
+            concreteSlime = (ConcreteSlime)number;
+            slime = Resources.Load<GameObject>(concreteSlime+"Model");
             GameObject obj = Instantiate(slime);
             return obj;
         }

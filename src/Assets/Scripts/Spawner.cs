@@ -8,7 +8,7 @@ public class Spawner : MonoBehaviour {
     [SerializeField] private GameObject first, second;
     float maxX, minX, maxZ, minZ;
     private float spaw = 0.1f;
-    private СoncreteSlime сoncreteSlime;
+    private ConcreteSlime concreteSlime;
     [SerializeField] private Player player;
     [SerializeField] private SlimeManager manager;
 

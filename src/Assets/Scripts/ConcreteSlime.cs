@@ -1,4 +1,4 @@
-public enum СoncreteSlime
+public enum ConcreteSlime
 {
     Blue, Green, Pink, Purple, Yellow, Danger
 }
