@@ -46,9 +46,9 @@ public class Player : MonoBehaviour {
 
     void Move()
     {
-        float x = stick.Vertical();
-        float z = stick.Horizontal();
-        Vector3 vector = new Vector3(z, 0, x);
+        float z = stick.Vertical();
+        float x = stick.Horizontal();
+        Vector3 vector = new Vector3(x, 0, z);
         transform.Translate(vector * speed * Time.deltaTime);
     }
 

@@ -7,7 +7,7 @@ public class Spawner : MonoBehaviour {
 
     [SerializeField] private GameObject first, second;
     float maxX, minX, maxZ, minZ;
-    private float spaw = 0.1f;
+    private float spawnTimer = 0.1f;
     private ConcreteSlime concreteSlime;
     [SerializeField] private Player player;
     [SerializeField] private SlimeManager manager;
@@ -22,18 +22,18 @@ public class Spawner : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (spaw == 10 && SlimeCount.count - player.number < 90)
+        if (spawnTimer == 10 && SlimeCount.count - player.number < 90)
         {
             Vector3 vec = new Vector3(Random.Range(minX, maxX), transform.position.y, Random.Range(minZ, maxZ));
             GameObject gobj = manager.getSlime();
             gobj.transform.position = vec;
             gobj.SetActive(true);
 
-            spaw -= Time.deltaTime;
+            spawnTimer -= Time.deltaTime;
             SlimeCount.count++;
         }
-        if (spaw <= 0)
-            spaw = 10f;
-        else spaw -= Time.deltaTime;
+        if (spawnTimer <= 0)
+            spawnTimer = 10f;
+        else spawnTimer -= Time.deltaTime;
     }
 }
