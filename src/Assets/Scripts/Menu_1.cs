@@ -50,7 +50,7 @@ public class Menu_1 : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         Debug.Log(eventData.pointerCurrentRaycast.gameObject);
-        if (!(eventData.pointerCurrentRaycast.gameObject).Equals(optionPanel.gameObject))
+        if (!eventData.pointerCurrentRaycast.gameObject.Equals(optionPanel.gameObject))
             if (optionsEnabled)
                 StartCoroutine(CloseOptions());
     }

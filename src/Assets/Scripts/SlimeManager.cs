@@ -62,8 +62,7 @@ public class SlimeManager : MonoBehaviour {
             int number = Random.Range(0, 6);
             concreteSlime = (ConcreteSlime)number;
             slime = Resources.Load<GameObject>(concreteSlime+"Model");
-            GameObject obj = Instantiate(slime);
-            return obj;
+            return Instantiate(slime);
         }
     }
 
@@ -79,8 +78,7 @@ public class SlimeManager : MonoBehaviour {
         else
         {
             donut = Resources.Load<GameObject>("Donuts");
-            GameObject obj = Instantiate(donut);
-            return obj;
+            return Instantiate(donut);
         }
     }
 }
